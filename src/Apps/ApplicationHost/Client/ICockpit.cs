@@ -1,0 +1,9 @@
+namespace Belnolia.Client.Agent
+{
+	public interface ICockpit
+	{
+		bool HideLowerPane { get; }
+
+		void ShowOrUpdateContent();
+	}
+}

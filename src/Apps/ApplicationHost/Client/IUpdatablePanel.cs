@@ -1,0 +1,7 @@
+namespace Belnolia.Client.Agent
+{
+	public interface IUpdatablePanel
+	{
+		void Refresh();
+	}
+}

@@ -1,0 +1,8 @@
+using System.Windows.Controls;
+
+namespace Belnolia.Client.Controls
+{
+	public class CockpitButton : Button
+	{
+	}
+}
