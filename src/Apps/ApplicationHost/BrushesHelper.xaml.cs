@@ -57,8 +57,9 @@ namespace Belnolia
 					XmlDocument theDocument = Theme.CurrentTheme.Serialize();
 					theDocument.Save(dlg.FileName);
 				}
-				catch (Exception)
+				catch (Exception ex)
 				{
+					MessageBox.Show(ex.Message, TranslationContext.Translate("Save"), MessageBoxButton.OK, MessageBoxImage.Error);
 				}
 				finally
 				{
