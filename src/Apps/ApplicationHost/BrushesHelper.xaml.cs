@@ -104,18 +104,18 @@ namespace Belnolia
 
 		private void cboBrushes_SelectionChanged(object sender, SelectionChangedEventArgs e)
 		{
-			BrushHelper match = this.Resources["solidColorBrushHelper"] as BrushHelper;
+			BrushHelper brushHelper = this.Resources["solidColorBrushHelper"] as BrushHelper;
 
 			if (cboBrushes.SelectedItem != null)
 			{
 				string name = (cboBrushes.SelectedItem as KeyValuePair<string, Brush>?).Value.Key;
 
-				match.SetBrush(name, (cboBrushes.SelectedItem as KeyValuePair<string, Brush>?).Value.Value);
+				brushHelper.SetBrush(name, (cboBrushes.SelectedItem as KeyValuePair<string, Brush>?).Value.Value);
 			}
 			else
-				match.SetBrush(null, null);
+				brushHelper.SetBrush(null, null);
 
-			match.ForceRefresh();
+			brushHelper.ForceRefresh();
 		}
 
 		private void cboBrushes_DropDownOpened(object sender, EventArgs e)
@@ -173,8 +173,8 @@ namespace Belnolia
 		{
 			Rectangle rect = Helpers.FindInVisualTreeDown(sender as Button, "Rectangle").First() as Rectangle;
 
-			BrushHelper match = this.Resources["solidColorBrushHelper"] as BrushHelper;
-			match.Color = (rect.Fill as SolidColorBrush).Color;
+			BrushHelper brushHelper = this.Resources["solidColorBrushHelper"] as BrushHelper;
+			brushHelper.Color = (rect.Fill as SolidColorBrush).Color;
 		}
 
 		private void ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
